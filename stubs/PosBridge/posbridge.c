@@ -5,7 +5,7 @@
  * terminal's own thread after the call has returned.
  * Built twice: PB_API=1 gives the form that 003's PBWrapper declares, PB_API=2 the newer form
  * that 001's PosBridgeApi declares (other codes, more entry points, a longer record).
- * POSBRIDGE_DELAY_MS sets how long the terminal takes to answer (default 200 ms).
+ * POSBRIDGE_CARD_DELAY_MS sets how long a card transaction takes (default 200 ms; other requests 100 ms).
  */
 #include <errno.h>
 #include <pthread.h>
@@ -84,7 +84,7 @@ static int initialized, busy;
 static unsigned session;
 static char journal_path[4200], copy_path[4200], tid8[9];
 static FnAppsProcessInfo info_cb;
-static FnPayAppTrxEnd last_trx_cb; /* where a receipt copy reports, as the last transaction did */
+static FnPayAppTrxEnd last_trx_cb; /* where a receipt copy reports: the callback of the last request */
 static GUID pending_ext;
 static uint32_t next_stan = 1, funds = CARD_FUNDS, day = 1;
 static Record records[MAX_RECORDS];
@@ -237,14 +237,20 @@ typedef struct {
     GUID ext;
 } Job;
 
+/* False once the host closed the bridge: the terminal's answer then goes nowhere. */
+static int current(const Job *j)
+{
+    int yes;
+    pthread_mutex_lock(&mtx);
+    yes = initialized && j->session == session;
+    pthread_mutex_unlock(&mtx);
+    return yes;
+}
+
 static void deliver(const Job *j, uint32_t status, const Record *r)
 {
     PB_PAYAPP_TRXEND d;
-    int current;
-    pthread_mutex_lock(&mtx);
-    current = initialized && j->session == session;
-    pthread_mutex_unlock(&mtx);
-    if (!current || !j->cb) return; /* the host closed the bridge before the terminal answered */
+    if (!current(j) || !j->cb) return;
     if (r) fill_details(r, &d);
     j->cb(status, r ? &d : NULL);
 }
@@ -252,8 +258,8 @@ static void deliver(const Job *j, uint32_t status, const Record *r)
 static void *work(void *arg)
 {
     Job *j = arg;
-    const char *env = getenv("POSBRIDGE_DELAY_MS");
-    long delay = env ? atol(env) : 200;
+    const char *env = getenv("POSBRIDGE_CARD_DELAY_MS");
+    long delay = j->kind > JOB_REFUND ? 100 : env ? atol(env) : 200;
     Record rec, report[MAX_RECORDS];
     uint32_t status = TS_OK;
     int have = 0, n = 0;
@@ -312,13 +318,12 @@ static void *work(void *arg)
     if (have) {
         rec.stan = next_stan++;
         if (record_count < MAX_RECORDS) records[record_count++] = rec;
-        write_copy(&rec);
     }
     if (have || j->kind == JOB_EOD) save_journal();
     busy = 0;
     pthread_mutex_unlock(&mtx);
 
-    if (j->kind <= JOB_REFUND)
+    if (j->kind <= JOB_REFUND && current(j))
         progress(j->info, 2, status == TS_OK ? "Transakcja zaakceptowana"
                              : status == TS_UNSUFFICIENT_FUNDS ? "Odmowa: brak srodkow na karcie"
                                                                : "Odmowa: transakcja nie znaleziona");
@@ -347,7 +352,7 @@ static uint32_t start(int kind, FnPayAppTrxEnd cb, uint32_t amount, uint32_t sta
         pthread_mutex_unlock(&mtx);
         return FR_INCORRECT_PARAMS;
     }
-    if (kind != JOB_REPORT) last_trx_cb = cb;
+    last_trx_cb = cb;
     j = calloc(1, sizeof *j);
     j->kind = kind; j->session = session; j->cb = cb; j->info = info_cb;
     j->amount = amount; j->stan = stan; j->operator_code = operator_code; j->report_day = report_day;
@@ -485,10 +490,13 @@ uint32_t PayAppPosReportRequest(FnPayAppTrxEnd cb, int32_t eod_report, uint32_t 
 {
     uint32_t n = 0, res, report_day;
     if (!records_count) return FR_INCORRECT_PARAMS;
+    *records_count = 0;
     pthread_mutex_lock(&mtx);
+    res = !initialized ? FR_NOINIT : busy ? FR_TIMEOUT : !cb ? FR_INCORRECT_PARAMS : FR_OK;
     report_day = eod_report ? day - 1 : day;
     for (int i = 0; i < record_count; i++) n += records[i].day == report_day;
     pthread_mutex_unlock(&mtx);
+    if (res != FR_OK || n == 0) return res; /* nothing to deliver */
     res = start(JOB_REPORT, cb, 0, 0, operator_code, report_day);
     *records_count = res == FR_OK ? n : 0;
     return res;

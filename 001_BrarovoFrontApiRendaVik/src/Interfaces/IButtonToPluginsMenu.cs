@@ -7,7 +7,7 @@ namespace Brarovo.Front.Api.RendaVik.Interfaces
     /// </summary>
     internal interface IButtonToPluginsMenu
     {
-        void XReport((IViewManager, IReceiptPrinter) tuple);
-        void ZReport((IViewManager, IReceiptPrinter) tuple);
+        void XReport((IViewManager viewManager, IReceiptPrinter receiptPrinter) tuple);
+        void ZReport((IViewManager viewManager, IReceiptPrinter receiptPrinter) tuple);
     }
 }

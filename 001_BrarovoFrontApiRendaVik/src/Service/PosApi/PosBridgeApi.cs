@@ -49,7 +49,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 		public static extern PB_FN_RES SetExternalRefNr(Guid extRefNr);
 
 		/// <summary>
-		/// The code treats PB_RES_OK as "request accepted": the outcome arrives later through
+		/// The code treats PB_FR_OK as "request accepted": the outcome arrives later through
 		/// trx_end_callback.
 		/// </summary>
 		[DllImport(_dLL, CallingConvention = CallingConvention.StdCall)]

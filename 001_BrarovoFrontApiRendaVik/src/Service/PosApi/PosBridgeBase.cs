@@ -64,7 +64,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 			_log.DebugInfo($"PB_FN_RES is {res}");
 			// Each failed step closes the bridge before returning, so the next operation starts
 			// from a closed link.
-			if (res != PB_FN_RES.PB_RES_OK)
+			if (res != PB_FN_RES.PB_FR_OK)
 			{
 				PosBridgeApi.Close();
 				_log.DebugError($"Initialization {res}");
@@ -74,7 +74,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 			_log.DebugInfo("Synchronize");
 			res = PosBridgeApi.Synchronize();
 			_log.DebugInfo($"PB_FN_RES is {res}");
-			if (res != PB_FN_RES.PB_RES_OK)
+			if (res != PB_FN_RES.PB_FR_OK)
 			{
 				PosBridgeApi.Close();
 				_log.DebugError($"Synchronize {res}");
@@ -84,7 +84,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 			_log.DebugInfo($"ConnectionTest({PB_POS_APPS.PB_PA_PAYOPT})");
 			res = PosBridgeApi.ConnectionTest(PB_POS_APPS.PB_PA_PAYOPT);
 			_log.DebugInfo($"PB_FN_RES is {res}");
-			if (res != PB_FN_RES.PB_RES_OK)
+			if (res != PB_FN_RES.PB_FR_OK)
 			{
 				PosBridgeApi.Close();
 				_log.DebugError($"ConnectionTest {res}");
@@ -112,8 +112,8 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 			
 			// Intermediate states leave _tcs pending, so DoOperation keeps waiting for a final
 			// status.
-			if (trx_status is PB_TRX_STATUS.PB_TS_WAITING or 
-			    PB_TRX_STATUS.PB_TS_PROCESSING)
+			if (trx_status is PB_TRX_STATUS.PB_TS_OK_WAIT_FOR_OPERATOR_DECISION or 
+			    PB_TRX_STATUS.PB_TS_OK_WAIT_FOR_CONFIRM)
 			{
 				_log.FinishMethod("Transaction waiting for operator decision");
 				return;
@@ -126,7 +126,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 				trxDetails = Marshal.PtrToStructure<PB_PAYAPP_TRXEND>(trx_details_ptr);
 			}
 			
-			if (trx_status == PB_TRX_STATUS.PB_TS_OK_OR_CARD_EXT || 
+			if (trx_status == PB_TRX_STATUS.PB_TS_OK || 
 			    trx_status == PB_TRX_STATUS.PB_TS_OK_REPORT_DATA)
 			{
 				_log.FinishMethod($"Transaction completed successfully with status {trx_status}");
@@ -144,7 +144,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 
 		protected async Task<Response> DoOperation(
 			Func<PB_FN_RES> factory, 
-			IViewManager viewManager,
+			IViewManager viewManager = null,
 			Guid? transactionId = null)
 		{
 			_log.StartMethod();
@@ -172,7 +172,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 				_log.DebugInfo("factory.Invoke()");
 				var result = factory.Invoke();
 
-				if (result != PB_FN_RES.PB_RES_OK)
+				if (result != PB_FN_RES.PB_FR_OK)
 				{
 					_log.FinishMethod($"{nameof(PosBridgeApi.PayAppSell)} {result}");
 					// Cleared so that a later callback finds null and skips it.
@@ -207,7 +207,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 
 			// Any status other than the two OK codes ends the report early with the records
 			// buffered so far.
-			if (trx_status is not PB_TRX_STATUS.PB_TS_OK_OR_CARD_EXT and not PB_TRX_STATUS.PB_TS_OK_REPORT_DATA)
+			if (trx_status is not PB_TRX_STATUS.PB_TS_OK and not PB_TRX_STATUS.PB_TS_OK_REPORT_DATA)
 			{
 				_log.FinishMethod($"Report interrupted with status {trx_status}");
 				_reportTcs?.TrySetResult(_reportBuffer ?? new System.Collections.Generic.List<PB_PAYAPP_TRXEND>());
@@ -252,7 +252,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 				_log.DebugInfo("factory.Invoke()");
 				var (result, count) = factory.Invoke();
 
-				if (result != PB_FN_RES.PB_RES_OK)
+				if (result != PB_FN_RES.PB_FR_OK)
 				{
 					_log.FinishMethod($"Report request {result}");
 					_reportTcs = null;

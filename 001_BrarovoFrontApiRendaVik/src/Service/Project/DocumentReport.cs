@@ -103,9 +103,9 @@ namespace Brarovo.Front.Api.RendaVik.Service.Project
             // These totals use decimal's default formatting under the current culture, not the N2
             // format of the card lines. For example, 1234.5 prints as given rather than with a
             // thousands separator and two decimals.
-            list.Add(_xElementCreator.GetPair("Razem sprzedaż", $"{transactionResults.Sum(x => x.amount.ToMoneyDecimal())}"));
+            list.Add(_xElementCreator.GetPair("Razem sprzedaż", $"{transactionResults.Where(x => x.trx_type == 1).Sum(x => x.amount.ToMoneyDecimal())}"));
             list.Add(_xElementCreator.GetPair("Razem zwroty", $"{transactionResults.Where(x => x.trx_type != 1).Sum(x => x.amount.ToMoneyDecimal())}"));
-            list.Add(_xElementCreator.GetPair("Saldo końcowe", $"{transactionResults.Where(x => x.trx_type != 2).Sum(x => x.amount.ToMoneyDecimal())}"));
+            list.Add(_xElementCreator.GetPair("Saldo końcowe", $"{transactionResults.Sum(x => x.trx_type == 1 ? x.amount.ToMoneyDecimal() : -x.amount.ToMoneyDecimal())}"));
 
             return list;
         }

@@ -16,6 +16,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Storages
         [JsonProperty(nameof(TransactionId))]
         public Guid TransactionId { get; set; }
         [JsonProperty(nameof(Sum))]
+        [Column("Amount")]
         public decimal Sum { get; set; }
         [JsonProperty(nameof(IsClosed))]
         public bool IsClosed { get; set; }

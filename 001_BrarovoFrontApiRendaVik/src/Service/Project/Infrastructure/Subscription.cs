@@ -15,13 +15,14 @@ using Brarovo.Front.Api.RendaVik.Service.Project;
 namespace Brarovo.Front.Api.RendaVik.Service.Project.Infrastructure
 {
     /// <summary>
-    /// Hosted service that adds the report buttons, registers the payment system and follows
+    /// Hosted service that adds the report and receipt copy buttons, registers the payment system and follows
     /// culture changes. Everything it registers goes into _subscriptions.
     /// </summary>
     internal sealed class Subscription : IHostedService
     {
         private IPaymentProcessor _paymentProcessor;
         private IButtonToPluginsMenu _buttonToPlugins;
+        private readonly IPosBridgeDocumentOperation _posBridgeDocument;
         private readonly CompositeDisposable _subscriptions;
         private readonly IPluginContextWrapper _pluginContext;
 
@@ -32,6 +33,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Project.Infrastructure
         {
             _paymentProcessor = paymentProcessor;
             _buttonToPlugins = buttonToPlugins;
+            _posBridgeDocument = posBridgeDocument;
             _subscriptions = new CompositeDisposable();
             _pluginContext = pluginContext;
         }
@@ -52,6 +54,8 @@ namespace Brarovo.Front.Api.RendaVik.Service.Project.Infrastructure
             _subscriptions.Add(_pluginContext.Operation.AddButtonToPluginsMenu("PeP X-Report", _buttonToPlugins.XReport));
             // формирование Z-Отчета по кнопке
             _subscriptions.Add(_pluginContext.Operation.AddButtonToPluginsMenu("PeP Z-Report", _buttonToPlugins.ZReport));
+            // the terminal prints a copy of the last receipt
+            _subscriptions.Add(_pluginContext.Operation.AddButtonToPluginsMenu("PeP Receipt Copy", tuple => _posBridgeDocument.PrintCopyDocument(tuple.viewManager)));
             // регистрирует систему оплаты
             _subscriptions.Add(_pluginContext.Operation.RegisterPaymentSystem(_paymentProcessor, showSeparateButton: false));
             // подписка на изменение локализации
