@@ -357,6 +357,7 @@ namespace Dravodor.PodgladPlikow
             {
                 // Opens the path with the program the shell associates with the file.
                 Process.Start(BiezacyPlik.Parametry.SciezkaDoPliku);
+                BiezacyPlik.Parametry.CzyOtwartoWZewnetrznymProgramie = true;
             }
         }
     }
