@@ -414,6 +414,15 @@ uint32_t Synchronize(void)
     return res;
 }
 
+/* The title is UTF-16 in the first form and 8-bit in the second; the terminal does not show it. */
+uint32_t PayAppSell(FnPayAppTrxEnd cb, uint32_t amount, uint32_t cb_amount, const void *payment_title,
+                    uint32_t flags, int32_t operator_code)
+{
+    (void)payment_title; (void)flags;
+    if (cb_amount) return FR_INCORRECT_PARAMS;
+    return start(JOB_SELL, cb, amount, 0, operator_code, 0);
+}
+
 uint32_t PayAppReversal(FnPayAppTrxEnd cb, uint32_t amount, uint32_t stan, uint32_t flags, int32_t operator_code)
 {
     (void)flags;
@@ -428,14 +437,6 @@ uint32_t ConnectionTest(uint32_t application, char *tid)
     if (application != APP_PAYOPT) return FR_INCORRECT_PARAMS;
     if (tid) { memset(tid, ' ', 8); memcpy(tid, tid8, strlen(tid8)); }
     return FR_OK;
-}
-
-uint32_t PayAppSell(FnPayAppTrxEnd cb, uint32_t amount, uint32_t cb_amount, const wchar16 *payment_title,
-                    uint32_t flags, int32_t operator_code)
-{
-    (void)payment_title; (void)flags;
-    if (cb_amount) return FR_INCORRECT_PARAMS;
-    return start(JOB_SELL, cb, amount, 0, operator_code, 0);
 }
 
 uint32_t PayAppRefund(FnPayAppTrxEnd cb, uint32_t amount, uint32_t flags, int32_t operator_code)
@@ -465,14 +466,6 @@ uint32_t SetExternalRefNr(GUID ext)
     pending_ext = ext;
     pthread_mutex_unlock(&mtx);
     return FR_OK;
-}
-
-uint32_t PayAppSell(FnPayAppTrxEnd cb, uint32_t amount, uint32_t cb_amount, const char *payment_title,
-                    uint32_t flags, int32_t operator_code)
-{
-    (void)payment_title; (void)flags;
-    if (cb_amount) return FR_INCORRECT_PARAMS;
-    return start(JOB_SELL, cb, amount, 0, operator_code, 0);
 }
 
 uint32_t FreeReportData(void *ptr)
