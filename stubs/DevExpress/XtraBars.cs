@@ -30,7 +30,6 @@ namespace DevExpress.XtraBars
 
     public class BarItem : Component
     {
-        public string Caption { get; set; }
         public string Hint { get; set; }
         public int Id { get; set; }
         public string Name { get; set; }
@@ -141,7 +140,7 @@ namespace DevExpress.XtraBars
                 var left = 0;
                 foreach (var item in bar.LinksPersistInfo.Select(l => l.Item).Where(i => i.Visibility != BarItemVisibility.Never))
                 {
-                    var button = new Button { Text = item.Caption, Image = item.Glyph, Bounds = new Rectangle(left, 0, 24, 24), Tag = item };
+                    var button = new Button { Image = item.Glyph, Bounds = new Rectangle(left, 0, 24, 24), Tag = item };
                     button.Click += (sender, e) => item.PerformClick();
                     _toolTip.SetToolTip(button, item.Hint);
                     dock.Controls.Add(button);

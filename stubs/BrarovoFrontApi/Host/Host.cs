@@ -109,12 +109,11 @@ namespace Brarovo.Front.Api.Host
             switch (element.Name.LocalName)
             {
                 case "left": text.AppendLine(element.Value); break;
-                case "right": text.AppendLine(element.Value.PadLeft(width)); break;
                 case "center": text.AppendLine(element.Value.PadLeft((width + element.Value.Length) / 2)); break;
                 case "line": text.AppendLine(new string('-', width)); break;
                 case "pair":
-                    var left = (string)element.Attribute("left") ?? (string)element.Element("left");
-                    var right = (string)element.Attribute("right") ?? (string)element.Element("right");
+                    var left = (string)element.Attribute("left");
+                    var right = (string)element.Attribute("right");
                     text.AppendLine(left + " " + right.PadLeft(Math.Max(0, width - left.Length - 1)));
                     break;
                 default:
