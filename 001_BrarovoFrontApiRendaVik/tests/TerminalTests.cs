@@ -49,7 +49,7 @@ public class TerminalTests
         {
             var order = new Order { Number = 9 };
             var transactionId = Guid.NewGuid();
-            Environment.SetEnvironmentVariable("POSBRIDGE_CARD_DELAY_MS", "2500");
+            Environment.SetEnvironmentVariable("POSBRIDGE_CARD_DELAY_MS", "4000");
             try
             {
                 var late = Assert.Throws<PaymentActionFailedException>(() => host.Pay(order, 12.50m, transactionId));
@@ -63,7 +63,7 @@ public class TerminalTests
             {
                 Environment.SetEnvironmentVariable("POSBRIDGE_CARD_DELAY_MS", null);
             }
-            Thread.Sleep(2000);
+            Thread.Sleep(3500);
 
             var context = host.Pay(order, 12.50m, transactionId);
             Assert.Matches(@"^\d+$", context.RollbackData);

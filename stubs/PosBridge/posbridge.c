@@ -15,7 +15,6 @@
 #include <string.h>
 #include <sys/stat.h>
 #include <time.h>
-#include <unistd.h>
 
 #ifndef PB_API
 #define PB_API 2
@@ -255,6 +254,14 @@ static void deliver(const Job *j, uint32_t status, const Record *r)
     j->cb(status, r ? &d : NULL);
 }
 
+/* The host process's signals (the runtime's among them) may wake the thread early: sleep on. */
+static void wait_ms(long ms)
+{
+    struct timespec left = { ms > 0 ? ms / 1000 : 0, ms > 0 ? ms % 1000 * 1000000L : 0 };
+    while (nanosleep(&left, &left) == -1 && errno == EINTR)
+        ;
+}
+
 static void *work(void *arg)
 {
     Job *j = arg;
@@ -265,7 +272,7 @@ static void *work(void *arg)
     int have = 0, n = 0;
 
     if (j->kind <= JOB_REFUND) progress(j->info, 1, "Prosze wlozyc karte");
-    usleep((useconds_t)(delay > 0 ? delay : 0) * 1000);
+    wait_ms(delay);
 
     pthread_mutex_lock(&mtx);
     memset(&rec, 0, sizeof rec);
