@@ -22,7 +22,6 @@ namespace Brarovo.Front.Api.Host
     {
         public FrontHost(string dataStorageDirectory, TextWriter output)
         {
-            Output = output;
             Operations = new OperationService(output);
             Notifications = new NotificationService();
             PluginContext.Log = new ConsoleLog(output);
@@ -31,7 +30,6 @@ namespace Brarovo.Front.Api.Host
             PluginContext.Notifications = Notifications;
         }
 
-        public TextWriter Output { get; }
         public OperationService Operations { get; }
         public NotificationService Notifications { get; }
 
