@@ -7,4 +7,5 @@ if [ "$(uname -m)" != x86_64 ]; then
   echo "SQLite.Interop.dll is served for linux-x64 only: leaving out the tests that need SQLite (Category=SQLite) on $(uname -m)."
   filter=(--filter "Category!=SQLite")
 fi
-xvfb-run -a dotnet test PePTerminal.sln "${filter[@]}"
+dotnet build PePTerminal.sln
+xvfb-run -a dotnet test PePTerminal.sln --no-build "${filter[@]}"

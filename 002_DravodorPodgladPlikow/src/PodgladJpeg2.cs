@@ -244,7 +244,7 @@ namespace Dravodor.PodgladPlikow
                 {
                     ZoomOut();
                 }
-                (e as HandledMouseEventArgs).Handled = true;
+                if (e is HandledMouseEventArgs handled) handled.Handled = true;
             }
         }
 

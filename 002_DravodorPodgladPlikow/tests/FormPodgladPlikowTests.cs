@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -95,6 +97,29 @@ public class FormPodgladPlikowTests
             var siatka = okno.Kontrolka<KDataGridView>();
             siatka.CurrentCell = siatka.Rows[1].Cells[0];
             Assert.Contains("(Inny) nie jest tu dostępny.\nPlik d.txt", okno.Kontrolka<BrakPodgladu>().Komunikat);
+        }
+    }
+
+    [Fact]
+    public void A_file_opened_in_an_external_program_is_warned_of_on_close()
+    {
+        using (var okno = new Okno())
+        {
+            var slad = okno.Plik("uruchomiony");
+            File.Delete(slad);
+            var skrypt = okno.Plik("skrypt.sh");
+            File.WriteAllText(skrypt, "#!/bin/sh\ntouch '" + slad + "'\n");
+            Process.Start("chmod", "+x " + skrypt).WaitForExit();
+
+            okno.Otworz(null, skrypt).Close();
+            Assert.Empty(okno.Komunikaty);
+
+            ((Button)okno.Otworz(null, skrypt).Controls.Find("simpleButton1", true).Single()).PerformClick();
+            for (var i = 0; i < 50 && !File.Exists(slad); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.True(File.Exists(slad));
+            okno.Form.Close();
+            Assert.Equal(new[] { "Uwaga!" }, okno.Komunikaty);
         }
     }
 

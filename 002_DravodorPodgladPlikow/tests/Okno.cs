@@ -17,9 +17,20 @@ internal sealed class Okno : IDisposable
     public readonly List<string> Komunikaty = new List<string>();
     public FormPodgladPlikow Form;
 
+    private readonly Timer _timer = new Timer { Interval = 100 };
+
     public Okno()
     {
         Directory.CreateDirectory(_katalog);
+        _timer.Tick += (s, e) =>
+        {
+            foreach (var komunikat in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+            {
+                Komunikaty.Add(komunikat.Text);
+                komunikat.Close();
+            }
+        };
+        _timer.Start();
     }
 
     public string Plik(string nazwa, int szerokosc = 0, int wysokosc = 0)
@@ -36,21 +47,9 @@ internal sealed class Okno : IDisposable
     public FormPodgladPlikow Otworz(string rejestrKlucz, params string[] pliki)
     {
         var xml = "<Files>" + string.Concat(pliki.Select(p => "<File>" + p + "</File>")) + "</Files>";
-        using (var timer = new Timer { Interval = 100 })
-        {
-            timer.Tick += (s, e) =>
-            {
-                foreach (var komunikat in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
-                {
-                    Komunikaty.Add(komunikat.Text);
-                    komunikat.Close();
-                }
-            };
-            timer.Start();
-            Form = new FormPodgladPlikow(xml) { Rejestr_Klucz = rejestrKlucz };
-            Form.Show();
-            Application.DoEvents();
-        }
+        Form = new FormPodgladPlikow(xml) { Rejestr_Klucz = rejestrKlucz };
+        Form.Show();
+        Application.DoEvents();
         return Form;
     }
 
@@ -72,6 +71,7 @@ internal sealed class Okno : IDisposable
     {
         if (Form != null && !Form.IsDisposed)
             Form.Close();
+        _timer.Dispose();
         Directory.Delete(_katalog, true);
     }
 }
