@@ -105,9 +105,8 @@ public class FormPodgladPlikowTests
     {
         using (var okno = new Okno())
         {
-            var slad = okno.Plik("uruchomiony");
-            File.Delete(slad);
             var skrypt = okno.Plik("skrypt.sh");
+            var slad = skrypt + ".uruchomiony";
             File.WriteAllText(skrypt, "#!/bin/sh\ntouch '" + slad + "'\n");
             Process.Start("chmod", "+x " + skrypt).WaitForExit();
 
