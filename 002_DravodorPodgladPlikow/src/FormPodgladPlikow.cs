@@ -39,7 +39,7 @@ namespace Dravodor.PodgladPlikow
         {
             // The wait form is shown before InitializeComponent and the list loading, so it is
             // visible while the constructor works. Update paints it now because the message loop
-            // is not running yet. It is hidden in Shown.
+            // is not running yet. It is closed in Shown, or at once when loading the list throws.
             _FormCzekaj = new FormCzekaj();
             _FormCzekaj.Show();
             _FormCzekaj.Update();
@@ -57,16 +57,24 @@ namespace Dravodor.PodgladPlikow
 
             // Must run before WczytajListePlikowDoGrida, because ZwrocRodzajPliku reads this list
             // for every file.
-            _RozszerzeniaRodzajuObraz = PrzygotujListeRozszerzenObrazow();
-            SkonfigurujGridListaPlikow();
-            WczytajListePlikowDoGrida(listaPlikowXml);
+            try
+            {
+                _RozszerzeniaRodzajuObraz = PrzygotujListeRozszerzenObrazow();
+                SkonfigurujGridListaPlikow();
+                WczytajListePlikowDoGrida(listaPlikowXml);
+            }
+            catch
+            {
+                _FormCzekaj.Close();
+                throw;
+            }
         }
 
         private void FormPodgladPlikow_Shown(object sender, EventArgs e)
         {
             if (_FormCzekaj.Visible)
             {
-                _FormCzekaj.Hide();
+                _FormCzekaj.Close();
             }
         }
 

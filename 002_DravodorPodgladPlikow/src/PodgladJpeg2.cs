@@ -169,7 +169,7 @@ namespace Dravodor.PodgladPlikow
         /// <summary>
         /// Centres horizontally only; the vertical position is never changed here. For a panel 496
         /// wide and a picture 300 wide, Left becomes 98. A picture at least as wide as the panel is
-        /// pinned at 0 so scrolling starts from its left edge.
+        /// pinned at the left edge of the scrolled content, so it lines up with the scroll bars.
         /// </summary>
         private void UstawObrazekNaSrodku()
         {
@@ -179,7 +179,7 @@ namespace Dravodor.PodgladPlikow
             }
             else
             {
-                pictureEdit1.Left = 0;
+                pictureEdit1.Left = OuterPanel.AutoScrollPosition.X;
             }
         }
 
@@ -196,12 +196,18 @@ namespace Dravodor.PodgladPlikow
                 // zero.
                 OuterPanel.AutoScrollPosition = new Point(0, 0);
                 pictureEdit1.Location = new System.Drawing.Point(0, 0);            
+                Image poprzedni = pictureEdit1.Image;
                 pictureEdit1.Image = null;
+                poprzedni?.Dispose();
                 if (File.Exists(parametryPodgladu.SciezkaDoPliku))
                 {
                     using (FileStream fs = new FileStream(parametryPodgladu.SciezkaDoPliku, FileMode.Open, FileAccess.Read))
                     {
-                        pictureEdit1.EditValue = Image.FromStream(fs);
+                        // The picture reads its stream for as long as it lives, so it gets a copy in
+                        // memory that stays open after the file is closed.
+                        MemoryStream ms = new MemoryStream();
+                        fs.CopyTo(ms);
+                        pictureEdit1.EditValue = Image.FromStream(ms);
                     }
                     pictureEdit1.IsModified = true;
                     pictureEdit1.IsModified = false;
@@ -258,13 +264,16 @@ namespace Dravodor.PodgladPlikow
 
         /// <summary>
         /// The press point and scroll offset are recorded here so each move is measured from where
-        /// the drag began.
+        /// the drag began. Points are taken in the panel's coordinates, as the picture moves under
+        /// the mouse while it scrolls.
         /// </summary>
         private void pictureEdit1_MouseDown(object sender, MouseEventArgs e)
         {
-            _clickPosn.X = e.X;
-            _clickPosn.Y = e.Y;
-            _scrollPosn = OuterPanel.AutoScrollPosition;
+            Point mousePosn = OuterPanel.PointToClient(((Control)sender).PointToScreen(e.Location));
+            _clickPosn.X = mousePosn.X;
+            _clickPosn.Y = mousePosn.Y;
+            // AutoScrollPosition reads back negative; it is set with the positive offset.
+            _scrollPosn = new Point(-OuterPanel.AutoScrollPosition.X, -OuterPanel.AutoScrollPosition.Y);
         }
 
         private void pictureEdit1_MouseMove(object sender, MouseEventArgs e)
@@ -272,17 +281,21 @@ namespace Dravodor.PodgladPlikow
 
             if (e.Button == MouseButtons.Left)
             {
+                Point mousePosn = OuterPanel.PointToClient(((Control)sender).PointToScreen(e.Location));
+                Point scrollPosn = new Point();
                 // The offset is clamped between 0 and the picture's size on each axis.
-                _scrollPosn.X = Math.Min(pictureEdit1.Width, Math.Max(0, _scrollPosn.X + _clickPosn.X - e.X));
-                _scrollPosn.Y = Math.Min(pictureEdit1.Height, Math.Max(0, _scrollPosn.Y + _clickPosn.Y - e.Y));
+                scrollPosn.X = Math.Min(pictureEdit1.Width, Math.Max(0, _scrollPosn.X + _clickPosn.X - mousePosn.X));
+                scrollPosn.Y = Math.Min(pictureEdit1.Height, Math.Max(0, _scrollPosn.Y + _clickPosn.Y - mousePosn.Y));
 
-                OuterPanel.AutoScrollPosition = _scrollPosn;
+                OuterPanel.AutoScrollPosition = scrollPosn;
             }
         }
 
         public void Wyczysc()
         {
+            Image poprzedni = pictureEdit1.Image;
             pictureEdit1.Image = null;
+            poprzedni?.Dispose();
         }
 
         /// <summary>
@@ -291,6 +304,10 @@ namespace Dravodor.PodgladPlikow
         /// </summary>
         private void bbtn90_ItemClick(object sender, ItemClickEventArgs e)
         {
+            if (pictureEdit1.Image == null)
+            {
+                return;
+            }
             pictureEdit1.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
             int iWidth = Convert.ToInt32(pictureEdit1.Width);
             int iHeight = Convert.ToInt32(pictureEdit1.Height);
@@ -301,6 +318,10 @@ namespace Dravodor.PodgladPlikow
 
         private void bbtnMinus90_ItemClick(object sender, ItemClickEventArgs e)
         {
+            if (pictureEdit1.Image == null)
+            {
+                return;
+            }
             pictureEdit1.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
             int iWidth = Convert.ToInt32(pictureEdit1.Width);
             int iHeight = Convert.ToInt32(pictureEdit1.Height);
@@ -311,6 +332,10 @@ namespace Dravodor.PodgladPlikow
 
         private void bbtn180_ItemClick(object sender, ItemClickEventArgs e)
         {
+            if (pictureEdit1.Image == null)
+            {
+                return;
+            }
             // A half turn keeps the aspect ratio, so the size stays as it is.
             pictureEdit1.Image.RotateFlip(RotateFlipType.Rotate180FlipNone);
             pictureEdit1.Refresh();
@@ -383,6 +408,10 @@ namespace Dravodor.PodgladPlikow
 
         private void bbtFull_ItemClick(object sender, ItemClickEventArgs e)
         {
+            if (pictureEdit1.Image == null)
+            {
+                return;
+            }
             pictureEdit1.Size = new Size(pictureEdit1.Image.Width, pictureEdit1.Image.Height);
         }
 

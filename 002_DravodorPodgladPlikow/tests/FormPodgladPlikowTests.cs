@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Dravodor.PodgladPlikow;
 using Dravodor.PodgladPlikow.Controls;
@@ -18,6 +19,17 @@ public class FormPodgladPlikowTests
         Assert.True(obraz.Width == panel.Width ? obraz.Height <= panel.Height : obraz.Height == panel.Height && obraz.Width <= panel.Width);
         Assert.InRange(obraz.Width, obraz.Height * 2 - 2, obraz.Height * 2 + 2);
         Assert.Equal(Math.Max(0, (panel.Width - obraz.Width) / 2), obraz.Left);
+    }
+
+    /// <summary>Presses the left button at a point of the screen over the control and moves the mouse three steps of (-10, -5) from it.</summary>
+    private static void Przeciagnij(Control gdzie, Point ekran)
+    {
+        for (var i = 0; i <= 3; i++)
+        {
+            var punkt = gdzie.PointToClient(new Point(ekran.X - 10 * i, ekran.Y - 5 * i));
+            typeof(Control).GetMethod(i == 0 ? "OnMouseDown" : "OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(gdzie, new object[] { new MouseEventArgs(MouseButtons.Left, 1, punkt.X, punkt.Y, 0) });
+        }
     }
 
     [Fact]
@@ -56,6 +68,46 @@ public class FormPodgladPlikowTests
             Assert.Equal(new Size(2000, 1000), obraz.Size);
             okno.Kliknij("Dopasuj");
             Dopasowany(obraz, panel);
+        }
+    }
+
+    [Fact]
+    public void A_missing_picture_is_reported_and_the_bar_leaves_the_empty_preview_alone()
+    {
+        using (var okno = new Okno())
+        {
+            var brak = okno.Plik("brak.png", 10, 10);
+            File.Delete(brak);
+            okno.Otworz(null, brak);
+            Assert.Equal(new[] { "" }, okno.Komunikaty);
+
+            foreach (var przycisk in new[] { "Obróć w prawo", "Obróć w lewo", "Obróć o 180°", "Rozmiar 100%" })
+                okno.Kliknij(przycisk);
+            Assert.Null(okno.Kontrolka<PictureEdit>().Image);
+        }
+    }
+
+    [Fact]
+    public void A_scrolled_picture_is_dragged_by_the_distance_moved_and_stays_in_line_with_the_scroll_bars()
+    {
+        using (var okno = new Okno())
+        {
+            okno.Otworz(null, okno.Plik("duzy.png", 2000, 1000));
+            okno.Kliknij("Rozmiar 100%");
+            var obraz = okno.Kontrolka<PictureEdit>();
+            var panel = (Panel)obraz.Parent;
+            panel.AutoScrollPosition = new Point(300, 200);
+
+            foreach (Control gdzie in new Control[] { panel, obraz })
+            {
+                var przed = panel.AutoScrollPosition;
+                Przeciagnij(gdzie, panel.PointToScreen(new Point(400, 100)));
+                Assert.Equal(new Point(przed.X - 30, przed.Y - 15), panel.AutoScrollPosition);
+            }
+
+            okno.Form.Width += 40;
+            Application.DoEvents();
+            Assert.Equal(panel.AutoScrollPosition.X, obraz.Left);
         }
     }
 

@@ -247,6 +247,9 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 				if (response.IsNotSuccess)
 					return response;
 
+				// Each report starts from an empty buffer, so records left by an interrupted or
+				// timed-out report are not counted again.
+				_reportBuffer = new System.Collections.Generic.List<PB_PAYAPP_TRXEND>();
 				_reportTcs = new TaskCompletionSource<System.Collections.Generic.List<PB_PAYAPP_TRXEND>>();
 
 				_log.DebugInfo("factory.Invoke()");

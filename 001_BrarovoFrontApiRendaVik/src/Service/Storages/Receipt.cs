@@ -78,9 +78,9 @@ namespace Brarovo.Front.Api.RendaVik.Service.Storages
         /// </summary>
         internal Guid GetLastGuidTransaction()
         {
-            // Returns Guid.Empty when the list is null or empty. "Last" is the last item in list
-            // order.
-            return Transactions?.LastOrDefault()?.TransactionId ?? Guid.Empty;
+            // Returns Guid.Empty when the list is null or empty. "Last" is the one with the highest
+            // Id, as the database returns the loaded transactions in no set order.
+            return Transactions?.OrderBy(x => x.Id).LastOrDefault()?.TransactionId ?? Guid.Empty;
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Storages
         internal bool LastTransactionIsClosed()
         {
             // Returns false when there are no transactions, not only when the last one is open.
-            return this?.Transactions?.LastOrDefault()?.IsClosed == true;
+            return this?.Transactions?.OrderBy(x => x.Id).LastOrDefault()?.IsClosed == true;
         }
 
         /// <summary>
