@@ -196,9 +196,7 @@ namespace Dravodor.PodgladPlikow
                 // zero.
                 OuterPanel.AutoScrollPosition = new Point(0, 0);
                 pictureEdit1.Location = new System.Drawing.Point(0, 0);            
-                Image poprzedni = pictureEdit1.Image;
-                pictureEdit1.Image = null;
-                poprzedni?.Dispose();
+                Wyczysc();
                 if (File.Exists(parametryPodgladu.SciezkaDoPliku))
                 {
                     using (FileStream fs = new FileStream(parametryPodgladu.SciezkaDoPliku, FileMode.Open, FileAccess.Read))
@@ -269,9 +267,7 @@ namespace Dravodor.PodgladPlikow
         /// </summary>
         private void pictureEdit1_MouseDown(object sender, MouseEventArgs e)
         {
-            Point mousePosn = OuterPanel.PointToClient(((Control)sender).PointToScreen(e.Location));
-            _clickPosn.X = mousePosn.X;
-            _clickPosn.Y = mousePosn.Y;
+            _clickPosn = OuterPanel.PointToClient(((Control)sender).PointToScreen(e.Location));
             // AutoScrollPosition reads back negative; it is set with the positive offset.
             _scrollPosn = new Point(-OuterPanel.AutoScrollPosition.X, -OuterPanel.AutoScrollPosition.Y);
         }
