@@ -27,7 +27,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
         public Response DoXReport(IViewManager viewManager)
         {
             _log.StartMethod();
-            Response response = GetRepotData(viewManager);
+            Response response = GetReportData(viewManager);
             Document document = _documentReport.Create(response, ReportType.XReport);
             PrintDocument(document);
             // An absent transaction list is logged as 0.
@@ -42,15 +42,15 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
         public Response DoZReport(IViewManager viewManager)
         {
             _log.StartMethod();
-            Response response = GetRepotData(viewManager);
+            Response response = GetReportData(viewManager);
             Document document = _documentReport.Create(response, ReportType.ZReport);
             PrintDocument(document);
-            // GetRepotData left OnReportTransactionEnd in the field, so the normal callback must
+            // GetReportData left OnReportTransactionEnd in the field, so the normal callback must
             // be restored before the end-of-day request.
             _trxEndCallback = OnTransactionEnd;
             _log.DebugInfo($"PosBridgeApi.{nameof(PosBridgeApi.PayAppEodRequest)}({nameof(_trxEndCallback)}, operator_code: {_settingsService.OperatorCode})");
             Response responseClosed = DoOperation(() => PosBridgeApi.PayAppEodRequest(_trxEndCallback, _settingsService.OperatorCode), viewManager).Result;
-            _log.FinishMethod($"{nameof(responseClosed)}", responseClosed);
+            _log.FinishMethod(nameof(responseClosed), responseClosed);
             return responseClosed;
         }
 
@@ -62,15 +62,14 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
             _log.StartMethod();
             _trxEndCallback = OnTransactionEnd;
             _log.DebugInfo($"PosBridgeApi.{nameof(PosBridgeApi.PayAppLastTrxPosReportRequest)}({nameof(_trxEndCallback)})");
-            Func<PB_FN_RES> operation = () => PosBridgeApi.PayAppLastTrxPosReportRequest(_trxEndCallback);
-            Response response = DoOperation(operation).Result;
-            _log.FinishMethod($"{nameof(response)}", response);
+            Response response = DoOperation(() => PosBridgeApi.PayAppLastTrxPosReportRequest(_trxEndCallback)).Result;
+            _log.FinishMethod(nameof(response), response);
             return response;
         }
 
         private void PrintDocument(Document document)
         {
-            _log.StartMethod($"{nameof(document)}", document);
+            _log.StartMethod(nameof(document), document);
             // Falls back to the receipt printer when no report printer is set.
             IPrinterQueueRef reportPrinter = _pluginContext.Operation.GetReportPrinter() ?? _pluginContext.Operation.TryGetReceiptChequePrinter();
             _pluginContext.Operation.Print(reportPrinter, document);
@@ -79,7 +78,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
         /// <summary>
         /// dataFromLastClosed is false, so the report covers the day that is still open.
         /// </summary>
-        private Response GetRepotData(IViewManager viewManager)
+        private Response GetReportData(IViewManager viewManager)
         {
             _log.StartMethod();
             bool dataFromLastClosed = false;
@@ -92,7 +91,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
                 // needs both.
                 return (PosBridgeApi.PayAppPosReportRequest(_trxEndCallback, dataFromLastClosed, out count), count);
             }, viewManager).Result;
-            _log.FinishMethod($"{nameof(response)}", response);
+            _log.FinishMethod(nameof(response), response);
             return response;
         }
     }

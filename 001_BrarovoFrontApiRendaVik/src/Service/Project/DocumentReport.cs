@@ -34,7 +34,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Project
 
             // True when the response failed or carries a null or empty list. An empty "doc" root
             // is then returned, so callers still get markup.
-            if (HasTransactionResults(response))
+            if (HasNoTransactionResults(response))
             {
                 _log.FinishMethod("Empty Document");
                 return new Document { Markup = new XElement("doc") };
@@ -49,7 +49,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Project
             return doc;
         }
 
-        private static bool HasTransactionResults(Response response)
+        private static bool HasNoTransactionResults(Response response)
         {
             return response.IsNotSuccess || response.TransactionResults is null || response?.TransactionResults?.Count == 0;
         }

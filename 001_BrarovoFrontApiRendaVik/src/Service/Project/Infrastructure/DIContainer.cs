@@ -5,7 +5,7 @@ using Brarovo.Front.Api.RendaVik.Interfaces;
 using Brarovo.Front.Api.RendaVik.Service.PaymentProcessors;
 using Brarovo.Front.Api.RendaVik.Service.PosApi;
 using Brarovo.Front.Api.RendaVik.Service.Project.Validators;
-using StorageConditions = Brarovo.Front.Api.RendaVik.Service.Storages.Storage;
+using Brarovo.Front.Api.RendaVik.Service.Storages;
 
 namespace Brarovo.Front.Api.RendaVik.Service.Project.Infrastructure
 {
@@ -42,7 +42,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Project.Infrastructure
             services.AddSingleton<IXElementCreator, XElementCreator>();
             services.AddSingleton<IDocumentReport, DocumentReport>();
             services.AddSingleton<IValidator, Validator>();
-            services.AddSingleton<IStorage, StorageConditions>();
+            services.AddSingleton<IStorage, Storage>();
             services.AddHostedService<Subscription>();
         }
         
