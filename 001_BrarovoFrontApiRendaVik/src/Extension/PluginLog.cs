@@ -60,13 +60,13 @@ namespace Brarovo.Front.Api.RendaVik.Extension
         {
             // Writes the message, the inner exception message and the stack trace on separate
             // lines.
-            LogMessage(BaseMessage(functionName, lineNumber, filename), $"{text}: ERROR: {ex.Message}" + $"{Environment.NewLine}" + $"{ex.InnerException?.Message}" + $"{Environment.NewLine}" + $" StackTrace: {ex?.StackTrace}", log.Error);
+            LogMessage(BaseMessage(functionName, lineNumber, filename), $"{text}: ERROR: {ex.Message}{Environment.NewLine}{ex.InnerException?.Message}{Environment.NewLine} StackTrace: {ex?.StackTrace}", log.Error);
         }
 
         public static void DebugError(this ILog log, Exception ex,
            [CallerMemberName]string functionName = "", [CallerLineNumber]long lineNumber = default, [CallerFilePath]string filename = "")
         {
-            LogMessage(BaseMessage(functionName, lineNumber, filename), $"ERROR: {ex.Message}" + $"{Environment.NewLine}" + $"{ex.InnerException?.Message}" + $"  " + $"{Environment.NewLine}" + $"     StackTrace: {ex?.StackTrace}", log.Error);
+            LogMessage(BaseMessage(functionName, lineNumber, filename), $"ERROR: {ex.Message}{Environment.NewLine}{ex.InnerException?.Message}  {Environment.NewLine}     StackTrace: {ex?.StackTrace}", log.Error);
         }
 
         public static void DebugError(this ILog log, string errorText = "", object data = null,
@@ -96,7 +96,7 @@ namespace Brarovo.Front.Api.RendaVik.Extension
 
         private static string BaseMessage(string functionName, long lineNumber, string filename)
         {
-            return $"(File: {Path.GetFileName(filename)}, " + $"line {lineNumber}), Function:: {functionName}";
+            return $"(File: {Path.GetFileName(filename)}, line {lineNumber}), Function:: {functionName}";
         }
 
         private static string Message(string function, string text, object data)

@@ -60,7 +60,6 @@ namespace Brarovo.Front.Api.RendaVik.Service.PaymentProcessors
         public void CollectData(Guid orderId, Guid paymentTypeId, IUser cashier, IReceiptPrinter printer, IViewManager viewManager,
             IPaymentDataContext context)
         {
-            // method_empty
         }
 
         public void EmergencyCancelPayment(decimal sum, Guid? orderId, Guid paymentTypeId, Guid transactionId,

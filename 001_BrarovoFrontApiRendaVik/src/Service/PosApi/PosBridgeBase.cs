@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -21,7 +22,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 	/// </summary>
 	internal abstract class PosBridgeBase
 	{
-		protected static TaskCompletionSource<System.Collections.Generic.List<PB_PAYAPP_TRXEND>> _reportTcs;
+		protected static TaskCompletionSource<List<PB_PAYAPP_TRXEND>> _reportTcs;
 		private string StoragePath { get; } = GetStoragePath();
 		
 		protected static PosBridgeApi.FnAppsProcessInfo _processCallback;
@@ -30,9 +31,9 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 		protected readonly IPluginContextWrapper _pluginContext;
 		protected readonly ISettingsService _settingsService;
 		protected static uint _reportExpectedCount;
-		protected Brarovo.Front.Api.UI.IViewManager _viewManager;
+		protected IViewManager _viewManager;
 		protected readonly ILog _log;
-		private System.Collections.Generic.List<PB_PAYAPP_TRXEND> _reportBuffer = new System.Collections.Generic.List<PB_PAYAPP_TRXEND>();
+		private List<PB_PAYAPP_TRXEND> _reportBuffer = new List<PB_PAYAPP_TRXEND>();
 
 		public PosBridgeBase(IServiceProvider serviceProvider)
 		{
@@ -210,7 +211,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 			if (trx_status is not PB_TRX_STATUS.PB_TS_OK and not PB_TRX_STATUS.PB_TS_OK_REPORT_DATA)
 			{
 				_log.FinishMethod($"Report interrupted with status {trx_status}");
-				_reportTcs?.TrySetResult(_reportBuffer ?? new System.Collections.Generic.List<PB_PAYAPP_TRXEND>());
+				_reportTcs?.TrySetResult(_reportBuffer ?? new List<PB_PAYAPP_TRXEND>());
 				return;
 			}
 
@@ -227,7 +228,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 			if (_reportBuffer.Count >= _reportExpectedCount)
 			{
 				_reportTcs?.TrySetResult(_reportBuffer);
-				_reportBuffer = new System.Collections.Generic.List<PB_PAYAPP_TRXEND>();
+				_reportBuffer = new List<PB_PAYAPP_TRXEND>();
 			}
 		}
 
@@ -249,8 +250,8 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 
 				// Each report starts from an empty buffer, so records left by an interrupted or
 				// timed-out report are not counted again.
-				_reportBuffer = new System.Collections.Generic.List<PB_PAYAPP_TRXEND>();
-				_reportTcs = new TaskCompletionSource<System.Collections.Generic.List<PB_PAYAPP_TRXEND>>();
+				_reportBuffer = new List<PB_PAYAPP_TRXEND>();
+				_reportTcs = new TaskCompletionSource<List<PB_PAYAPP_TRXEND>>();
 
 				_log.DebugInfo("factory.Invoke()");
 				var (result, count) = factory.Invoke();
@@ -268,7 +269,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 				// on a callback.
 				if (count == 0)
 				{
-					_reportTcs.TrySetResult(new System.Collections.Generic.List<PB_PAYAPP_TRXEND>());
+					_reportTcs.TrySetResult(new List<PB_PAYAPP_TRXEND>());
 				}
 
 				response = Response.OkReport(

@@ -13,15 +13,14 @@ namespace Brarovo.Front.Api.RendaVik.Service.PosApi
 		}
 
 		/// <summary>
-		/// Blocks the calling thread on task.Result until the bridge answers or PaymentWaitingTime
+		/// Blocks the calling thread on Result until the bridge answers or PaymentWaitingTime
 		/// elapses. Exceptions other than TimeoutException surface wrapped in an
 		/// AggregateException.
 		/// </summary>
 		public void PrintCopyDocument(IViewManager viewManager)
 		{
 			_log.StartMethod($"{nameof(PosBridgeApi)}.{nameof(PosBridgeApi.PayAppPrintReceiptCopy)}");
-			var task = DoOperation(PosBridgeApi.PayAppPrintReceiptCopy, viewManager);
-			var result = task.Result;
+			var result = DoOperation(PosBridgeApi.PayAppPrintReceiptCopy, viewManager).Result;
 			if (result.IsNotSuccess)
 			{
 				var error = string.Join("\n", 

@@ -108,7 +108,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Storages
         internal bool LastTransactionIsClosed()
         {
             // Returns false when there are no transactions, not only when the last one is open.
-            return this?.Transactions?.OrderBy(x => x.Id).LastOrDefault()?.IsClosed == true;
+            return Transactions?.OrderBy(x => x.Id).LastOrDefault()?.IsClosed == true;
         }
 
         /// <summary>

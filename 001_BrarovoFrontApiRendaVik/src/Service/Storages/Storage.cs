@@ -80,7 +80,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Storages
                         ?.ClosedTransaction(transactionId);
                     dbContext.SaveChanges();
 
-                    _log.FinishMethod($"receipt IsClosed");
+                    _log.FinishMethod("receipt IsClosed");
                 }
             }
         }
