@@ -26,7 +26,7 @@ namespace Dravodor.PodgladPlikow
             this.Lp = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.RodzajPliku = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.NazwaPliku = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.simpleButton1 = new DevExpress.XtraEditors.SimpleButton();
+            this.btOtworzWZewnetrznymProgramie = new DevExpress.XtraEditors.SimpleButton();
             this.btZamknij = new DevExpress.XtraEditors.SimpleButton();
             this.splitContainerControl2 = new DevExpress.XtraEditors.SplitContainerControl();
             this.bsListaPlikow = new System.Windows.Forms.BindingSource(this.components);
@@ -99,7 +99,7 @@ namespace Dravodor.PodgladPlikow
             this.splitContainerControl1.Name = "splitContainerControl1";
             this.splitContainerControl1.Panel1.Controls.Add(this.gvListaPlikow);
             this.splitContainerControl1.Panel1.Text = "Panel1";
-            this.splitContainerControl1.Panel2.Controls.Add(this.simpleButton1);
+            this.splitContainerControl1.Panel2.Controls.Add(this.btOtworzWZewnetrznymProgramie);
             this.splitContainerControl1.Panel2.Controls.Add(this.btZamknij);
             this.splitContainerControl1.Panel2.Text = "Panel2";
             this.splitContainerControl1.Size = new System.Drawing.Size(924, 108);
@@ -155,15 +155,15 @@ namespace Dravodor.PodgladPlikow
             this.NazwaPliku.Name = "NazwaPliku";
             this.NazwaPliku.ReadOnly = true;
             // 
-            // simpleButton1
+            // btOtworzWZewnetrznymProgramie
             // 
-            this.simpleButton1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleButton1.Location = new System.Drawing.Point(7, 3);
-            this.simpleButton1.Name = "simpleButton1";
-            this.simpleButton1.Size = new System.Drawing.Size(75, 54);
-            this.simpleButton1.TabIndex = 0;
-            this.simpleButton1.Text = "&Otwórz w\r\nprogramie\r\nzewnętrznym";
-            this.simpleButton1.Click += new System.EventHandler(this.simpleButton1_Click);
+            this.btOtworzWZewnetrznymProgramie.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btOtworzWZewnetrznymProgramie.Location = new System.Drawing.Point(7, 3);
+            this.btOtworzWZewnetrznymProgramie.Name = "btOtworzWZewnetrznymProgramie";
+            this.btOtworzWZewnetrznymProgramie.Size = new System.Drawing.Size(75, 54);
+            this.btOtworzWZewnetrznymProgramie.TabIndex = 0;
+            this.btOtworzWZewnetrznymProgramie.Text = "&Otwórz w\r\nprogramie\r\nzewnętrznym";
+            this.btOtworzWZewnetrznymProgramie.Click += new System.EventHandler(this.btOtworzWZewnetrznymProgramie_Click);
             // 
             // btZamknij
             // 
@@ -233,7 +233,7 @@ namespace Dravodor.PodgladPlikow
         private System.Windows.Forms.DataGridViewTextBoxColumn Lp;
         private System.Windows.Forms.DataGridViewTextBoxColumn RodzajPliku;
         private System.Windows.Forms.DataGridViewTextBoxColumn NazwaPliku;
-        private DevExpress.XtraEditors.SimpleButton simpleButton1;
+        private DevExpress.XtraEditors.SimpleButton btOtworzWZewnetrznymProgramie;
         private System.Windows.Forms.Label lbWersja;
     }
 }

@@ -98,7 +98,7 @@ namespace Dravodor.PodgladPlikow
             if (CzyZapisywacIWczytywacOknaZRejestru())
             {
                 String ustawienia = PrzygotujUstawieniaOknaDoZapisania();
-                UzytkiRejestr.ZapiszDoRejestru(ZwrocKluczRejestru(), Rejestr_NazwaWartosci, ustawienia.ToString());
+                UzytkiRejestr.ZapiszDoRejestru(ZwrocKluczRejestru(), Rejestr_NazwaWartosci, ustawienia);
             }
         }
 
@@ -119,12 +119,12 @@ namespace Dravodor.PodgladPlikow
         {
             // The stored value is read and updated rather than replaced, so parameters this method
             // does not touch keep their values.
-            String ustawieniaDrukarek = UzytkiRejestr.WczytajZRejestru<String>(ZwrocKluczRejestru(), Rejestr_NazwaWartosci);
+            String ustawieniaOkna = UzytkiRejestr.WczytajZRejestru<String>(ZwrocKluczRejestru(), Rejestr_NazwaWartosci);
             Parametry parametry;
 
-            if (ustawieniaDrukarek.ExtIsNullOrWhitespace() == false)
+            if (ustawieniaOkna.ExtIsNullOrWhitespace() == false)
             {
-                parametry = ustawieniaDrukarek.ExtXmlToObj<Parametry>();
+                parametry = ustawieniaOkna.ExtXmlToObj<Parametry>();
             }
             else
             {
@@ -167,11 +167,11 @@ namespace Dravodor.PodgladPlikow
         {
             if (CzyZapisywacIWczytywacOknaZRejestru())
             {
-                String ustawieniaDrukarek = UzytkiRejestr.WczytajZRejestru<String>(ZwrocKluczRejestru(), Rejestr_NazwaWartosci);
+                String ustawieniaOkna = UzytkiRejestr.WczytajZRejestru<String>(ZwrocKluczRejestru(), Rejestr_NazwaWartosci);
 
-                if (ustawieniaDrukarek.ExtIsNullOrWhitespace() == false)
+                if (ustawieniaOkna.ExtIsNullOrWhitespace() == false)
                 {
-                    Parametry parametry = ustawieniaDrukarek.ExtXmlToObj<Parametry>();
+                    Parametry parametry = ustawieniaOkna.ExtXmlToObj<Parametry>();
                     // The width entry is taken as a sign that all four bounds entries exist. A
                     // missing or non-numeric value makes int.Parse throw, and Load reports that in
                     // a message box.
@@ -310,15 +310,13 @@ namespace Dravodor.PodgladPlikow
 
         private ParametryPodgladu ZwrocParametryPodgladu(string f)
         {
-            ParametryPodgladu parametryPodgladu = new ParametryPodgladu()
+            return new ParametryPodgladu()
             {
                 SciezkaDoPliku = f,
                 NazwaPliku = Path.GetFileName(f),
                 FormatDanych = ZwrocRodzajPliku(f),
                 ZablokowaneRozszerzenia = ""
             };
-
-            return parametryPodgladu;
         }
 
         private string ZwrocRodzajPlikuTekst(FormatDanychEnum format)
@@ -359,7 +357,7 @@ namespace Dravodor.PodgladPlikow
             };
         }
 
-        private void simpleButton1_Click(object sender, EventArgs e)
+        private void btOtworzWZewnetrznymProgramie_Click(object sender, EventArgs e)
         {
             if (BiezacyPlik != null)
             {

@@ -165,7 +165,7 @@ public class FormPodgladPlikowTests
             okno.Otworz(null, skrypt).Close();
             Assert.Empty(okno.Komunikaty);
 
-            ((Button)okno.Otworz(null, skrypt).Controls.Find("simpleButton1", true).Single()).PerformClick();
+            ((Button)okno.Otworz(null, skrypt).Controls.Find("btOtworzWZewnetrznymProgramie", true).Single()).PerformClick();
             for (var i = 0; i < 50 && !File.Exists(slad); i++)
                 System.Threading.Thread.Sleep(100);
             Assert.True(File.Exists(slad));
