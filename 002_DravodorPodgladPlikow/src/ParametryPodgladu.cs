@@ -1,6 +1,3 @@
-#region using
-#endregion
-
 namespace Dravodor.PodgladPlikow
 {
     /// <summary>

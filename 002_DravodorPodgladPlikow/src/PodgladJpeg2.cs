@@ -305,10 +305,8 @@ namespace Dravodor.PodgladPlikow
                 return;
             }
             pictureEdit1.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
-            int iWidth = Convert.ToInt32(pictureEdit1.Width);
-            int iHeight = Convert.ToInt32(pictureEdit1.Height);
             pictureEdit1.Properties.SizeMode = DevExpress.XtraEditors.Controls.PictureSizeMode.Zoom;
-            pictureEdit1.Size = new Size(iHeight, iWidth);
+            pictureEdit1.Size = new Size(pictureEdit1.Height, pictureEdit1.Width);
             pictureEdit1.Refresh();
         }
 
@@ -319,10 +317,8 @@ namespace Dravodor.PodgladPlikow
                 return;
             }
             pictureEdit1.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
-            int iWidth = Convert.ToInt32(pictureEdit1.Width);
-            int iHeight = Convert.ToInt32(pictureEdit1.Height);
             pictureEdit1.Properties.SizeMode = DevExpress.XtraEditors.Controls.PictureSizeMode.Zoom;
-            pictureEdit1.Size = new Size(iHeight, iWidth);
+            pictureEdit1.Size = new Size(pictureEdit1.Height, pictureEdit1.Width);
             pictureEdit1.Refresh();
         }
 
@@ -377,7 +373,7 @@ namespace Dravodor.PodgladPlikow
         {
             double dwspWidth = Convert.ToDouble(pictureEdit1.Width) / Convert.ToDouble(OuterPanel.Width);
             double dwspHeight = Convert.ToDouble(pictureEdit1.Height) / Convert.ToDouble(OuterPanel.Height);
-            bool bWspWidth = (dwspWidth > dwspHeight) ? true : false;
+            bool bWspWidth = dwspWidth > dwspHeight;
             int iNewWidth, iNewHeight;
             double dWsp;
             if (bWspWidth)
