@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
 using System.Reflection;
 using PosBridgeProxy;
 
@@ -22,7 +21,7 @@ namespace PePTerminalNet
         {
             // Reports the assembly version of this loaded component, in four parts such as
             // 1.0.0.0.
-            return System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            return Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
         /// <summary>
         /// Metoda wykonuje test połączenia z bankiem w sekwencji testująca bezpośrednie połączenie z bankiem i pośrednie połączenie z bankiem
@@ -54,16 +53,14 @@ namespace PePTerminalNet
                 // path.
                 using (var p = new PePTerminalF(tid))
                 {
-                    IntPtr ip;
                     p.LOGFolder = LogFolder;
                     // The callback address arrives as an int; zero or a negative value means the
                     // caller wants no progress reports.
                     if (PtrStatusChange > 0)
                     {
-                        ip = new IntPtr(PtrStatusChange);
                         // The delegate only wraps the native function, so the caller must keep
                         // that function valid until this method returns.
-                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(ip, typeof(StatusChange));
+                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(new IntPtr(PtrStatusChange), typeof(StatusChange));
                     }
                     // 0 means the test passed, 1 that it failed without an exception.
                     if (p.TestTerminala())
@@ -119,15 +116,13 @@ namespace PePTerminalNet
 
                 using (var p = new PePTerminalF(tid))
                 {
-                    IntPtr ip;
                     p.LOGFolder = LogFolder;
                     // The raw address is handed over as well as the delegate, and is set even when
                     // it is zero.
                     p.IntPtrOnStatusChange = PtrStatusChange;
                     if (PtrStatusChange > 0)
                     {
-                        ip = new IntPtr(PtrStatusChange);
-                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(ip, typeof(StatusChange));
+                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(new IntPtr(PtrStatusChange), typeof(StatusChange));
                     }
                     // This method reports failure only when p.SALE throws; whatever p.SALE returns
                     // is passed back with code 0.
@@ -182,13 +177,11 @@ namespace PePTerminalNet
 
                 using (var p = new PePTerminalF(tid))
                 {
-                    IntPtr ip;
                     p.LOGFolder = LogFolder;
                     p.IntPtrOnStatusChange = PtrStatusChange;
                     if (PtrStatusChange > 0)
                     {
-                        ip = new IntPtr(PtrStatusChange);
-                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(ip, typeof(StatusChange));
+                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(new IntPtr(PtrStatusChange), typeof(StatusChange));
                     }
                     // IdPlatnosci is passed to p.REVERSAL unchanged, with no check of its value
                     // here.
@@ -239,13 +232,11 @@ namespace PePTerminalNet
 
                 using (var p = new PePTerminalF(tid))
                 {
-                    IntPtr ip;
                     p.LOGFolder = LogFolder;
                     p.IntPtrOnStatusChange = PtrStatusChange;
                     if (PtrStatusChange > 0)
                     {
-                        ip = new IntPtr(PtrStatusChange);
-                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(ip, typeof(StatusChange));
+                        p.OnStatusChange = (StatusChange)Marshal.GetDelegateForFunctionPointer(new IntPtr(PtrStatusChange), typeof(StatusChange));
                     }
                     // As in SALE, failure is reported only when p.REFUND throws.
                     StatOperation = p.REFUND(amount, out DataOperation);
