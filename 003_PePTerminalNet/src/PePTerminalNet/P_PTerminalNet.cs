@@ -107,19 +107,19 @@ dcc_fee_descripion	Opis prowizji DCC *
                 // With Encoding.UTF8 the writer puts the preamble before the XML declaration, and
                 // the declaration states encoding="utf-8" even though the string returned is .NET
                 // text.
-                xWriterSettings.Encoding = System.Text.Encoding.UTF8;
+                xWriterSettings.Encoding = Encoding.UTF8;
                 xWriterSettings.Indent = true;
                 XmlWriter wtr = XmlWriter.Create(ms, xWriterSettings);
                 xs.Serialize(wtr, obiekt, ns);
                 // Decoding the three-byte UTF-8 preamble yields the single character U+FEFF.
                 // GetString keeps that character at the start of the decoded stream text.
-                String xml = System.Text.Encoding.UTF8.GetString(System.Text.Encoding.UTF8.GetPreamble());
+                String bom = Encoding.UTF8.GetString(Encoding.UTF8.GetPreamble());
                 string result = Encoding.UTF8.GetString(ms.ToArray());
                 // Without this removal, the first character of the returned text would be U+FEFF
                 // rather than the '<' of the declaration.
-                if (result.StartsWith(xml))
+                if (result.StartsWith(bom))
                 {
-                    result = result.Remove(0, xml.Length);
+                    result = result.Remove(0, bom.Length);
                 }
                 return result;
             }

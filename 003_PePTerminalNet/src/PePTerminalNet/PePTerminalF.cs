@@ -39,7 +39,7 @@ namespace PePTerminalNet
                 : ustawienia.StoragePath;
             _posBridge = new PosBridge(katalog, ustawienia.ConnectionParams, tid, ustawienia.TransmissionTimeout,
                 ustawienia.LoggingToFile, ustawienia.ReportDataCleaningDepth);
-            _posBridge.ProccessInfo += Postep;
+            _posBridge.ProcessInfo += Postep;
             _posBridge.PayAppTrxEnd += KoniecTransakcji;
         }
 

@@ -11,7 +11,7 @@ namespace PosBridgeProxy
         [DllImport("PosBridge.dll", EntryPoint = "Initialization",
         CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode)]
         public static extern UInt32 Initialization(string storage_path, string connection_params, string tid,
-        FnAppsProcessInfo ProccessInfoCallback, UInt32 transmission_timeout, Int32 loging_to_file,
+        FnAppsProcessInfo ProcessInfoCallback, UInt32 transmission_timeout, Int32 logging_to_file,
         UInt32 report_data_cleaning_depth);
 
         [DllImport("PosBridge.dll", EntryPoint = "Synchronize",

@@ -20,24 +20,24 @@ namespace PosBridgeProxy
         /// Raised from the native progress callback with the application, the phase number and its
         /// text. Phase -1 is also used for errors raised inside this proxy.
         /// </summary>
-        public event FnAppsProcessInfo ProccessInfo;
+        public event FnAppsProcessInfo ProcessInfo;
         /// <summary>
         /// Held in a field so the delegate stays reachable for the garbage collector while native
         /// code keeps the callback pointer it was given.
         /// </summary>
-        private event PBWrapper.FnAppsProcessInfo internal_ProccessInfo;
+        private event PBWrapper.FnAppsProcessInfo internal_ProcessInfo;
         private string tid;
 
-        public PosBridge(string storage_path, string connection_params, string tid, int transmission_timeout, bool loging_to_file, int report_data_cleaning_depth)
+        public PosBridge(string storage_path, string connection_params, string tid, int transmission_timeout, bool logging_to_file, int report_data_cleaning_depth)
         {
             // Both callback delegates are created before Initialization, which already receives
-            // internal_ProccessInfo.
+            // internal_ProcessInfo.
             internal_PayAppTrxEnd = new PBWrapper.FnPayAppTrxEnd(PayAppInternalTrxEnd);
-            internal_ProccessInfo = new PBWrapper.FnAppsProcessInfo(internal_ProccessInfoFn);
+            internal_ProcessInfo = new PBWrapper.FnAppsProcessInfo(internal_ProcessInfoFn);
             this.tid = tid;
             // The timeout and cleaning depth are cast to uint unchecked, so -1 would arrive as
             // 4294967295. The bool is sent as 1 or 0.
-            uint res = PBWrapper.Initialization(storage_path, connection_params, tid, internal_ProccessInfo, (uint)transmission_timeout, loging_to_file ? 1 : 0, (uint)report_data_cleaning_depth);
+            uint res = PBWrapper.Initialization(storage_path, connection_params, tid, internal_ProcessInfo, (uint)transmission_timeout, logging_to_file ? 1 : 0, (uint)report_data_cleaning_depth);
             // Any nonzero result throws. With no object created, Dispose and Close do not run for
             // a failed initialisation.
             if (res != 0)
@@ -47,11 +47,11 @@ namespace PosBridgeProxy
         /// <summary>
         /// Called by native code. EnumCast throws for an application code not declared in POS_APPS.
         /// </summary>
-        private void internal_ProccessInfoFn(uint app, uint phase_id, string phase_description)
+        private void internal_ProcessInfoFn(uint app, uint phase_id, string phase_description)
         {
             // With no subscriber the progress report is dropped.
-            if (ProccessInfo != null)
-                ProccessInfo(EnumCast<POS_APPS>((int)app), (int)phase_id, phase_description);
+            if (ProcessInfo != null)
+                ProcessInfo(EnumCast<POS_APPS>((int)app), (int)phase_id, phase_description);
         }
 
         public void Synchronize()
@@ -67,7 +67,7 @@ namespace PosBridgeProxy
             uint res = PBWrapper.Close();
             // A NOINIT result is accepted so that disposing without a live initialisation does not
             // throw; any other nonzero code does.
-            if (res != 0 && res != 0x0000000A /*CBP_RES_NOINIT*/)
+            if (res != 0 && res != (uint)PosBridgeException.FN_RES.NOINIT)
                 throw new PosBridgeException(res, "Close");
         }
         #endregion
@@ -210,10 +210,10 @@ namespace PosBridgeProxy
             uint res = PBWrapper.PayAppSell(
                 internal_PayAppTrxEnd, 
                 (uint)amount,
-                (uint)(cb_amount.HasValue ? cb_amount.GetValueOrDefault() : 0),
+                (uint)(cb_amount ?? 0),
                 payment_title, 
                 (uint)flags,
-                operator_code.HasValue ? operator_code.GetValueOrDefault() : -1);
+                operator_code ?? -1);
             if (res != 0)
                 throw new PosBridgeException(res, "PayAppSell");
         }
@@ -227,7 +227,7 @@ namespace PosBridgeProxy
         public void PayAppRefund(int amount, APPTRX_FLAGS flags, int? operator_code)
         {
             // A missing operator code is sent as -1, as in PayAppSell.
-            uint res = PBWrapper.PayAppRefund(internal_PayAppTrxEnd, (uint)amount, (uint)flags, operator_code.HasValue ? operator_code.GetValueOrDefault() : -1);
+            uint res = PBWrapper.PayAppRefund(internal_PayAppTrxEnd, (uint)amount, (uint)flags, operator_code ?? -1);
             if (res != 0)
                 throw new PosBridgeException(res, "PayAppRefund");
         }
@@ -243,7 +243,7 @@ namespace PosBridgeProxy
         {
             // STAN is the number from the original sale's bank response. It is sent as uint, so a
             // negative value wraps.
-            uint res = PBWrapper.PayAppReversal(internal_PayAppTrxEnd, (uint)amount, (uint)STAN, (uint)flags, operator_code.HasValue ? operator_code.GetValueOrDefault() : -1);
+            uint res = PBWrapper.PayAppReversal(internal_PayAppTrxEnd, (uint)amount, (uint)STAN, (uint)flags, operator_code ?? -1);
             if (res != 0)
                 throw new PosBridgeException(res, "PayAppReversal");
         }
@@ -255,7 +255,7 @@ namespace PosBridgeProxy
         public void PayAppEodReportRequest(int? operator_code)
         {
             // The report's outcome comes through the same internal_PayAppTrxEnd callback as sales.
-            uint res = PBWrapper.PayAppEodReportRequest(internal_PayAppTrxEnd, operator_code.HasValue ? operator_code.GetValueOrDefault() : -1);
+            uint res = PBWrapper.PayAppEodReportRequest(internal_PayAppTrxEnd, operator_code ?? -1);
             if (res != 0)
                 throw new PosBridgeException(res, "PayAppEodReportRequest");
         }
@@ -547,8 +547,7 @@ namespace PosBridgeProxy
         {
             if (!Enum.IsDefined(typeof(T), val))
             {
-                var x = new Exception(string.Format("Nieprawidłowa wartość [{0}] przy próbie rzutowania na typ [{1}]", val, typeof(T).Name));
-                throw x;
+                throw new Exception(string.Format("Nieprawidłowa wartość [{0}] przy próbie rzutowania na typ [{1}]", val, typeof(T).Name));
             }
             return (T)(object)val;
         }
@@ -600,7 +599,7 @@ namespace PosBridgeProxy
                             operator_code = t.operator_code == -1 ? (int?)null : t.operator_code,
                             STAN = (int)t.STAN,
                             tid = t.tid,
-                            trx_datetime = new DateTime((int)t.trx_datetime.wYear, (int)t.trx_datetime.wMonth, (int)t.trx_datetime.wDay, (int)t.trx_datetime.wHour, (int)t.trx_datetime.wMinute, (int)t.trx_datetime.wSecond),
+                            trx_datetime = new DateTime(t.trx_datetime.wYear, t.trx_datetime.wMonth, t.trx_datetime.wDay, t.trx_datetime.wHour, t.trx_datetime.wMinute, t.trx_datetime.wSecond),
                             trx_type = EnumCast<TRXTYPE>(t.trx_type),
                             amount_cb = t.amount_cb == 0 ? (int?)null : (int)t.amount_cb,
 
@@ -626,8 +625,8 @@ namespace PosBridgeProxy
                 {
                     // Errors from conversion or from the subscriber are reported as a PAYOPT
                     // progress event with phase -1 instead of leaving the callback.
-                    if (ProccessInfo != null)
-                        ProccessInfo(POS_APPS.PAYOPT, -1, "Błąd proxy: " + ex.Message);
+                    if (ProcessInfo != null)
+                        ProcessInfo(POS_APPS.PAYOPT, -1, "Błąd proxy: " + ex.Message);
                 }
             }
         }
