@@ -51,7 +51,7 @@ namespace Brarovo.Front.Api.RendaVik.Service.Project
 
         private static bool HasNoTransactionResults(Response response)
         {
-            return response.IsNotSuccess || response.TransactionResults is null || response?.TransactionResults?.Count == 0;
+            return response.IsNotSuccess || response.TransactionResults is null || response.TransactionResults.Count == 0;
         }
 
         private IEnumerable<XElement> BuildMarkup(IReadOnlyList<PB_PAYAPP_TRXEND> transactionResults, ReportType reportType)
